@@ -82,8 +82,9 @@ namespace System.Speech.Recognition {
 			new Thread(() => {
 				string line;
 				while ((line = input.ReadLine()) != null && !disposed) {
+					var spoken = line.Trim();
 					foreach (var grammar in grammars) {
-						var phrase = grammar.Phrases.Keys.FirstOrDefault(p => string.Equals(p, line.Trim(), StringComparison.OrdinalIgnoreCase));
+						var phrase = grammar.Phrases.Keys.FirstOrDefault(p => string.Equals(p, spoken, StringComparison.OrdinalIgnoreCase));
 						if (phrase == null)
 							continue;
 						var result = new RecognitionResult { Text = phrase, Grammar = grammar, Semantics = grammar.Phrases[phrase] };

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
-using ClientBackBone.EDDN;
 using ShipsLog.Model;
 using Xunit;
 namespace ShipsLog.Tests {
