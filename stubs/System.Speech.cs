@@ -104,7 +104,7 @@ namespace System.Speech.Recognition {
 }
 
 namespace System.Speech.Synthesis {
-	public class SpeechSynthesizer {
+	public class SpeechSynthesizer : IDisposable {
 		public int Volume { get; set; } = 100;
 		public int Rate { get; set; }
 
@@ -120,6 +120,9 @@ namespace System.Speech.Synthesis {
 		/// </summary>
 		public void SpeakSsml(string textToSpeak) {
 			Speak(Xml.Linq.XDocument.Parse(textToSpeak).Root.Value);
+		}
+
+		public void Dispose() {
 		}
 	}
 }

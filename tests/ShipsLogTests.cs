@@ -19,6 +19,9 @@ namespace ShipsLog.Tests {
 			model.Update();
 			Assert.Equal(Courier, model.Ships[0].ToString());
 			Assert.Equal(Freighter, model.Ships[1].ToString());
+			// A slot left empty in the profile is unmapped too.
+			model.Ships[0].FuelTank = null;
+			Assert.Equal("courier/abcdefg-iijkl?bn=Rusty Bucket", model.Ships[0].ToString());
 		}
 
 		[Fact]
@@ -41,6 +44,10 @@ namespace ShipsLog.Tests {
 
 		[Fact]
 		public void TypedPhrasesDriveTheProgram() {
+			// Without its grammar the voice cannot listen, so it must not start as if it could.
+			Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName);
+			Assert.Throws<FileNotFoundException>(() => new Verball.Verbliser(new ShipsModelControl()));
+			Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
 			var stdin = Console.In;
 			var stdout = Console.Out;
 			var output = new StringWriter();

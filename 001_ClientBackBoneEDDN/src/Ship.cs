@@ -70,7 +70,7 @@ namespace ClientBackBone.EDDN
         private string LookUpValue(string p)
         {
             // Unmapped modules become "-", which keeps one character in the code for each slot.
-            if (lookUP["Mapping"][p] == null)
+            if (p == null || lookUP["Mapping"][p] == null)
                 return "-";
 
             return lookUP["Mapping"][p].Value<string>();

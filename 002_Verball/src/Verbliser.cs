@@ -102,6 +102,8 @@ namespace Verball {
 				// first phrase.
 				recognizer.RecognizeAsync(RecognizeMode.Multiple);
 			} catch (Exception ex) {
+				Dispose();
+				throw;
 			}
 		}
 
@@ -137,6 +139,8 @@ namespace Verball {
 		public void Dispose() {
 			if (this.recognizer != null)
 				this.recognizer.Dispose();
+			if (this.synthia != null)
+				this.synthia.Dispose();
 		}
 		#endregion 
 
