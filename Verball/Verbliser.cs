@@ -159,8 +159,8 @@ namespace Verball {
 		public void UpdateSucessfull() {
 			synthia.SpeakSsml(updateSsml);
 		}
-		public void Say(string p) {
-			synthia.Speak(p);
+		public void Say(string text) {
+			synthia.Speak(text);
 		}
 	}
 }

@@ -67,13 +67,13 @@ namespace ClientBackBone.EDDN
             return sb.ToString();
         }
 
-        private string LookUpValue(string p)
+        private string LookUpValue(string name)
         {
             // Unmapped modules become "-", which keeps one character in the code for each slot.
-            if (p == null || lookUP["Mapping"][p] == null)
+            if (name == null || lookUP["Mapping"][name] == null)
                 return "-";
 
-            return lookUP["Mapping"][p].Value<string>();
+            return lookUP["Mapping"][name].Value<string>();
         }
 
         public override bool Equals(object obj)
