@@ -126,9 +126,6 @@ namespace Verball {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void recognizer_LoadGrammarCompleted(object sender, LoadGrammarCompletedEventArgs e) {
-			var _name = e.Grammar.Name;
-			var _success = e.Grammar.Loaded;
-			var _erro = e.Error;
 		}
 
 

@@ -24,7 +24,6 @@ namespace System.Speech.Recognition {
 		internal Dictionary<string, SemanticValue> Phrases = new Dictionary<string, SemanticValue>();
 		public string Name { get; set; }
 		public string RuleName { get; private set; }
-		public bool Loaded { get; internal set; }
 
 		public Grammar(string path, string ruleName) {
 			RuleName = ruleName;
@@ -50,8 +49,6 @@ namespace System.Speech.Recognition {
 	}
 
 	public class LoadGrammarCompletedEventArgs : EventArgs {
-		public Grammar Grammar { get; internal set; }
-		public Exception Error { get; internal set; }
 	}
 
 	public class SpeechRecognitionEngine : IDisposable {
@@ -67,7 +64,6 @@ namespace System.Speech.Recognition {
 
 		public void LoadGrammar(Grammar grammar) {
 			grammars.Add(grammar);
-			grammar.Loaded = true;
 		}
 
 		public void SetInputToDefaultAudioDevice() {
